@@ -99,7 +99,7 @@ namespace DataAnalysisModule
         /// </summary>
         public float[] GetSignOVDFrictionResult(string sline1, string sline2)
         {
-            return SignatureParaCalculator.caculateCSVSignParameters(sline1, sline2);
+            return A.AcousticFrequencyResponse.Calculate(sline1, sline2);
         }
 
         /// <summary>
@@ -316,8 +316,8 @@ namespace DataAnalysisModule
 
             // The method name and the built text are sent to the trace log.
             string currentMethod = System.Reflection.MethodBase.GetCurrentMethod().Name;
-            TraceProcess traceProcess = new TraceProcess();
-            traceProcess.TraceInformation(currentMethod, 0f, str);
+            A.AnalysisLogger traceProcess = new A.AnalysisLogger();
+            traceProcess.WriteLog(currentMethod, 0f, str);
 
             #endregion
 

@@ -68,7 +68,10 @@ namespace DataAnalysisModule
         AP,
         FVP,
         SVI1K,
-        SVI3
+        SVI3,
+        SIG,
+        SVI2,
+        HF695
     };
 
     /// <summary>

@@ -260,10 +260,10 @@ namespace DataAnalysisModule
 
             float[] result = SignatureTestResultCalculatorUtil.ComputeExtSig(l1PointsFiltered, l2PointsFiltered, lowKey, highKey, threshold);
             string method = System.Reflection.MethodBase.GetCurrentMethod().Name;
-            ResultLogger err = new ResultLogger();
-            err.Log(method, l1PointsFiltered, "Filtered line 1 points.");
-            err.Log(method, l2PointsFiltered, "Filtered line 2 points.");
-            err.Log(method, result, "Extended signature calculation results.");
+            A.AnalysisLogger err = new A.AnalysisLogger();
+            err.WriteLog(method, l1PointsFiltered, "Filtered line 1 points.");
+            err.WriteLog(method, l2PointsFiltered, "Filtered line 2 points.");
+            err.WriteLog(method, result, "Extended signature calculation results.");
 
             XmlElement resultsNode = generalResultsNode;
 
@@ -304,7 +304,7 @@ namespace DataAnalysisModule
                             result[3] = result[2] / (int)range * 100;
                             result[5] = result[4] / (int)range * 100;
                             result[7] = result[6] / (int)range * 100;
-                            err.Log(method, range, "Range value.");
+                            err.WriteLog(method, range, "Range value.");
                         }
                     }
                 }
@@ -334,7 +334,7 @@ namespace DataAnalysisModule
                 resultsNode.SetAttribute(AppConst.ResultHighStaticAttribute, String.Format("{0}", result[6]));
                 resultsNode.SetAttribute(AppConst.ResultLowStaticAttribute, String.Format("{0}", result[7]));
 
-                err.Log(method, result, AppConst.ExtendedSignatureResultsAll);
+                err.WriteLog(method, result, AppConst.ExtendedSignatureResultsAll);
             }
 
         }
@@ -564,10 +564,10 @@ namespace DataAnalysisModule
 
             float[] result = SignatureTestResultCalculatorUtil.ComputeExtSig(l1PointsFiltered, l2PointsFiltered, lowKey, highKey, threshold);
             string method = System.Reflection.MethodBase.GetCurrentMethod().Name;
-            ResultLogger err = new ResultLogger();
-            err.Log(method, l1PointsFiltered, "Line 1 points.");
-            err.Log(method, l2PointsFiltered, "Line 2 points.");
-            err.Log(method, result, "Calculation results for low, high, avg SignatureResults input.");
+            A.AnalysisLogger err = new A.AnalysisLogger();
+            err.WriteLog(method, l1PointsFiltered, "Line 1 points.");
+            err.WriteLog(method, l2PointsFiltered, "Line 2 points.");
+            err.WriteLog(method, result, "Calculation results for low, high, avg SignatureResults input.");
 
             XmlElement resultsNode = generalResultsElement;
 

@@ -1,4 +1,5 @@
 using DataAnalysisInterface;
+using SytaNix;
 
 namespace DataAnalysisModule
 {

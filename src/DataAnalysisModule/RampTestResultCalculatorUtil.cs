@@ -1,4 +1,3 @@
-using C1.Win.C1FlexGrid;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -296,14 +295,14 @@ namespace DataAnalysisModule
 
                 down.Add(new PointF(line2[index * 2 + 0], line2[index * 2 + 1]));
             }
-            MnDataAnalysisModule.LinearRegression lr1 = new MnDataAnalysisModule.LinearRegression(up, true);
-            MnDataAnalysisModule.LinearRegression lr2 = new MnDataAnalysisModule.LinearRegression(down, true);
+            LinearRegression lr1 = new LinearRegression(up, true);
+            LinearRegression lr2 = new LinearRegression(down, true);
             double a1 = 0;
             double b1 = 0;
             double a2 = 0;
             double b2 = 0;
-            lr1.GetLinearRegression(out a1, out b1);
-            lr2.GetLinearRegression(out a2, out b2);
+            lr1.GetSlopeAndIntercept(out a1, out b1);
+            lr2.GetSlopeAndIntercept(out a2, out b2);
 
             // avg and the first avg2 are computed but overwritten or unused. Only v1 and the
             // second avg2 feed the result.
@@ -396,10 +395,10 @@ namespace DataAnalysisModule
                 }
             }
             //重新计算两组数据中点的平均值用来计算线性
-            MnDataAnalysisModule.LinearRegression lr = new MnDataAnalysisModule.LinearRegression(close, false);
+            LinearRegression lr = new LinearRegression(close, false);
             double a = 0;
             double b = 0;
-            lr.GetLinearRegression(out a, out b);
+            lr.GetSlopeAndIntercept(out a, out b);
             double[] linearValue = new double[n];
             int linearIndex = 0;
             for (int i = 0; i < line1.Length; i++)

@@ -8,32 +8,32 @@ namespace DataAnalysisModule
     {
         public static readonly string[] StepTest_ResultSummaryProperties = new string[]
 		{
-			"PointName",
-			"TagName",
-			"ProgID",
-			"StepMaxError",
-			"StepMinError",
-			"StepAverageError",
-			"TestDate",
-			"TestTime",
-			"Vs",
-			"Ve",
-			"Pss",
-			"Pse",
-			"Pline",
-			"Te",
-			"Ts"
+			"MaxOvershoot",
+			"MinOvershoot",
+			"AverageOvershoot",
+			"MaxError",
+			"MinError",
+			"AverageError",
+			"MaxT86",
+			"MinT86",
+			"AverageT86",
+			"MaxT63",
+			"MinT63",
+			"AverageT63",
+			"MaxTd",
+			"MinTd",
+			"AverageTd"
 		};
 
         public static readonly string[] StepTest_ResultDetailProperties = new string[]
 		{
-			"PointName",
-			"StepAverageError",
-			"PointAverageError",
-			"Stage",
-			"Time[1]",
-			"Time[2]",
-			"PointPosSet"
+			"Start",
+			"End",
+			"MaxOvershoot",
+			"AverageError",
+			"T86",
+			"T63",
+			"Td"
 		};
 
         public static readonly string[] RampTest_ResultProperties = new string[]
@@ -51,14 +51,14 @@ namespace DataAnalysisModule
 
         public static readonly string[] SigTest_ResultProperties = new string[]
 		{
-			"TagID",
-			"Date",
-			"TestType",
-			"SerialNumber",
-			"Model",
-			"CharacterDesc",
-			"OpenBenchAirPress",
-			"QEOut"
+			"HighSpringRange",
+			"LowSpringRange",
+			"MaxFrictionPress",
+			"MaxFriction",
+			"MinFrictionPress",
+			"MinFriction",
+			"AverageFrictionPress",
+			"AverageFriction"
 		};
     }
 }

@@ -42,10 +42,10 @@ namespace DataAnalysisModule
                     dots2.Add(new PointF(line2[j * 2], line2[j * 2 + 1]));
                 }
             }
-            LSF lSF = new LSF(dots, true);
-            LSF lSF2 = new LSF(dots2, true);
-            lSF.A(out var a, out var b);
-            lSF2.A(out var a2, out var b2);
+            LinearRegression lSF = new LinearRegression(dots, true);
+            LinearRegression lSF2 = new LinearRegression(dots2, true);
+            lSF.GetSlopeAndIntercept(out var a, out var b);
+            lSF2.GetSlopeAndIntercept(out var a2, out var b2);
             // Below, a and b serve as slope and intercept of y = a*x + b. So -b/a is the x where y
             // = 0, and (100 - b)/a is the x where y = 100.
             if (Math.Abs(a) < (double)SIG_PRESION && Math.Abs(a2) < (double)SIG_PRESION)
@@ -479,14 +479,14 @@ namespace DataAnalysisModule
                         num27
                     };
                 }
-                LSF lSF = new LSF(dots, true);
-                LSF lSF2 = new LSF(dots2, true);
+                LinearRegression lSF = new LinearRegression(dots, true);
+                LinearRegression lSF2 = new LinearRegression(dots2, true);
                 // From here the gaps are taken at the window edges start and end, not at 10 and
                 // 90.
                 num4 = end;
                 num5 = start;
-                lSF.A(out var a, out var b);
-                lSF2.A(out var a2, out var b2);
+                lSF.GetSlopeAndIntercept(out var a, out var b);
+                lSF2.GetSlopeAndIntercept(out var a2, out var b2);
                 if (Math.Abs(a) < (double)SIG_PRESION && Math.Abs(a2) < (double)SIG_PRESION)
                 {
                     return null;
@@ -495,13 +495,13 @@ namespace DataAnalysisModule
                 double value3 = ((100.0 - b) / a + (100.0 - b2) / a2) / 2.0;
                 float num28 = (float)Math.Min(b3, value3);
                 float num29 = (float)Math.Max(b3, value3);
-                // A slope of exactly zero takes x from sk / sh of the fit instead of dividing by
-                // it.
-                double value4 = (a != 0.0) ? ((num4 - b) / a) : (lSF.sk / lSF.sh);
-                double value5 = (a2 != 0.0) ? ((num4 - b2) / a2) : (lSF2.sk / lSF2.sh);
+                // A slope of exactly zero takes x from SumXY / SumY of the fit (the mean x of a level
+                // line) instead of dividing by it.
+                double value4 = (a != 0.0) ? ((num4 - b) / a) : (lSF.SumXY / lSF.SumY);
+                double value5 = (a2 != 0.0) ? ((num4 - b2) / a2) : (lSF2.SumXY / lSF2.SumY);
                 double num30 = Math.Abs(value4 - value5);
-                double value6 = (Math.Abs(a) >= (double)SIG_PRESION) ? ((num5 - b) / a) : (lSF.sk / lSF.sh);
-                double value7 = (Math.Abs(a2) >= (double)SIG_PRESION) ? ((num5 - b2) / a2) : (lSF2.sk / lSF2.sh);
+                double value6 = (Math.Abs(a) >= (double)SIG_PRESION) ? ((num5 - b) / a) : (lSF.SumXY / lSF.SumY);
+                double value7 = (Math.Abs(a2) >= (double)SIG_PRESION) ? ((num5 - b2) / a2) : (lSF2.SumXY / lSF2.SumY);
                 double num31 = Math.Abs(value6 - value7);
                 float num32 = (float)(Math.Max(num30, num31) / 2.0);
                 float num33 = (float)(Math.Min(num30, num31) / 2.0);
@@ -628,10 +628,10 @@ namespace DataAnalysisModule
                     num23
                 };
             }
-            LSF lSF = new LSF(dots, false);
-            LSF lSF2 = new LSF(dots2, false);
-            lSF.A(out var a, out var b);
-            lSF2.A(out var a2, out var b2);
+            LinearRegression lSF = new LinearRegression(dots, false);
+            LinearRegression lSF2 = new LinearRegression(dots2, false);
+            lSF.GetSlopeAndIntercept(out var a, out var b);
+            lSF2.GetSlopeAndIntercept(out var a2, out var b2);
             if (Math.Abs(a) < (double)SIG_PRESION && Math.Abs(a2) < (double)SIG_PRESION)
             {
                 return null;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using SytaNix;
-using MnAuxDataFileUtilityLib;
 
 namespace DataAnalysisModule
 {
@@ -99,13 +98,13 @@ namespace DataAnalysisModule
             string methodName;
             methodName = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
-            LogUtility logUtility = new LogUtility();
-            logUtility.WriteLogValue(settingNode.OuterXml, 0, HardKeys.LOG_SIGNATURE);
-            logUtility.WriteLogSignatureInfo(methodName, calculatedStandardSignature, HardKeys.LOG_STANDARD_SIG);
-            logUtility.WriteLogSignatureInfo(methodName, setup, HardKeys.LOG_NOMINAL_SIG);
-            logUtility.WriteLogSignatureInfo(methodName, meas, HardKeys.LOG_ACTUAL_SIG);
+            A.AnalysisLogger logUtility = new A.AnalysisLogger();
+            logUtility.WriteLog(settingNode.OuterXml, 0, HardKeys.LOG_SIGNATURE);
+            logUtility.WriteLog(methodName, calculatedStandardSignature, HardKeys.LOG_STANDARD_SIG);
+            logUtility.WriteLog(methodName, setup, HardKeys.LOG_NOMINAL_SIG);
+            logUtility.WriteLog(methodName, meas, HardKeys.LOG_ACTUAL_SIG);
 
-            logUtility.WriteLogSignatureInfo(methodName, calculatedStandardSignature, HardKeys.LOG_STANDARD_SIG);
+            logUtility.WriteLog(methodName, calculatedStandardSignature, HardKeys.LOG_STANDARD_SIG);
             // When no signature can be computed, every result attribute is cleared so stale values
             // from an earlier run are not left behind.
             if (calculatedStandardSignature == null)
@@ -146,7 +145,7 @@ namespace DataAnalysisModule
                             calculatedStandardSignature[0] = calculatedStandardSignature[5] / targetPress * 100;
                             calculatedStandardSignature[1] = calculatedStandardSignature[6] / targetPress * 100;
                             calculatedStandardSignature[2] = calculatedStandardSignature[7] / targetPress * 100;
-                            logUtility.WriteLogValue(methodName, targetPress, HardKeys.LOG_FULLSCALE);
+                            logUtility.WriteLog(methodName, targetPress, HardKeys.LOG_FULLSCALE);
                         }
                     }
                 }
@@ -182,7 +181,7 @@ namespace DataAnalysisModule
                 generalResultsElement.SetAttribute(HardKeys.KEY_RAWSENST, string.Format(HardKeys.DOUBLE_FORMAT, calculatedStandardSignature[1]));
             }
 
-            logUtility.WriteLogSignatureInfo(methodName, calculatedStandardSignature, HardKeys.lOG_RESULT);
+            logUtility.WriteLog(methodName, calculatedStandardSignature, HardKeys.lOG_RESULT);
         }
     }
 }

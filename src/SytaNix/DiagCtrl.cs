@@ -940,10 +940,10 @@ namespace SytaNix
                 rowIndex++;
                 sheet[rowIndex, 1].Value = GeneratedStrings.m_Step;
                 sheet[rowIndex, 2].Value = ToolUtility.TranslateString(GeneratedStrings.m_Overshoot, GeneratedStrings.m__) + GeneratedStrings.m__;
-                sheet[rowIndex, 3].Value = ToolUtility.TranslateString(GeneratedStrings.m_T86, GeneratedStrings.m_10) + GeneratedStrings.m__;
-                sheet[rowIndex, 4].Value = GeneratedStrings.m_T63;
-                sheet[rowIndex, 5].Value = GeneratedStrings.m_Td;
-                sheet[rowIndex, 6].Value = GeneratedStrings.m_Avg_Error;
+                sheet[rowIndex, 4].Value = ToolUtility.TranslateString(GeneratedStrings.m_T86, GeneratedStrings.m_10) + GeneratedStrings.m__;
+                sheet[rowIndex, 5].Value = GeneratedStrings.m_T63;
+                sheet[rowIndex, 6].Value = GeneratedStrings.m_Td;
+                sheet[rowIndex, 3].Value = GeneratedStrings.m_Avg_Error;
                 rowIndex++;
 
                 StepTestResult ext = result.Results as StepTestResult;
@@ -1437,8 +1437,8 @@ namespace SytaNix
             int seriesIndex = -1;
             int pointIndex = -1;
             bool b = this.chart.ChartGroups[0].CoordToSeriesIndex(mousePointInChart.X, mousePointInChart.Y, PlotElementEnum.Points, ref seriesIndex, ref pointIndex);
-            // A hit counts only when CoordToSeriesIndex reports success and the point index is at
-            // most 3; anything else leaves the current highlight unchanged.
+            // A hit counts only when CoordToSeriesIndex reports success and the nearest point is at
+            // most 3 pixels away; anything else leaves the current highlight unchanged.
             if (b && pointIndex <= 3)
             {
                 // Clicking the series that is already highlighted does nothing. Otherwise the old
@@ -1483,7 +1483,7 @@ namespace SytaNix
 
         private void chart_MouseMove(object sender, MouseEventArgs e)
         {
-            // Uses the same hit test and the same "point index at most 3" rule as the click
+            // Uses the same hit test and the same "at most 3 pixels away" rule as the click
             // handler, so the tooltip appears over exactly the points a click would highlight.
             Point mousePointInChart = System.Windows.Forms.Control.MousePosition;
             mousePointInChart = this.chart.PointToClient(mousePointInChart);
