@@ -10,7 +10,7 @@ namespace C1.Win.C1SuperTooltip;
 
 public class C1SuperTooltip : Component
 {
-    private readonly ToolTip tip = new ToolTip { OwnerDraw = true };
+    private readonly ToolTip tip = new ToolTip { OwnerDraw = true, ShowAlways = true };
     private readonly HashSet<Control> controls = new HashSet<Control>();
     private const TextFormatFlags Flags = TextFormatFlags.WordBreak | TextFormatFlags.NoPrefix;
 

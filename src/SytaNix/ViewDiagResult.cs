@@ -887,11 +887,10 @@ namespace SytaNix
             string key = null;
             foreach (KeyValuePair<string, List<SignatureData>> item in id_signaturedatas)
             {
-                // Only the first non-null list is searched. When that list becomes empty, its key
-                // is removed from the dictionary.
-                if (item.Value != null)
+                // The entry leaves the first list that holds it. When that list becomes empty, its
+                // key is removed from the dictionary.
+                if (item.Value != null && item.Value.Remove(entry.SignatureData))
                 {
-                    item.Value.Remove(entry.SignatureData);
                     if (item.Value.Count == 0)
                     {
                         key = item.Key;
