@@ -10,14 +10,10 @@ namespace SytaNix
     /// values named in ReportConstants.RampTest_ResultProperties, then one row per step with its
     /// direction and its maximum, minimum and average error under the step error columns.
     /// </summary>
-    public class RampTestResultForm : Form
+    public class RampTestResultForm : SummaryStatisticsForm
     {
-        private DataGridView grid;
-        private Button btnOK;
-
         public RampTestResultForm(List<SignatureResultEntry> results)
         {
-            InitializeComponent();
             string[] properties = ReportConstants.RampTest_ResultProperties;
             AddColumn(DialogTexts.Translate(DialogTexts.Signature));
             AddColumn(DialogTexts.Translate(GeneratedStrings.m_Step));
@@ -51,60 +47,6 @@ namespace SytaNix
                     row.Cells[averageColumn].Value = DialogTexts.Format(step.AverageError);
                 }
             }
-        }
-
-        private void AddColumn(string header)
-        {
-            grid.Columns[grid.Columns.Add(header, header)].SortMode = DataGridViewColumnSortMode.NotSortable;
-        }
-
-        private void InitializeComponent()
-        {
-            this.grid = new DataGridView();
-            this.btnOK = new Button();
-            ((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
-            this.SuspendLayout();
-            // 
-            // grid
-            // 
-            this.grid.AllowUserToAddRows = false;
-            this.grid.AllowUserToDeleteRows = false;
-            this.grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
-            this.grid.Location = new System.Drawing.Point(12, 12);
-            this.grid.Name = "grid";
-            this.grid.ReadOnly = true;
-            this.grid.RowHeadersVisible = false;
-            this.grid.Size = new System.Drawing.Size(776, 336);
-            this.grid.TabIndex = 0;
-            // 
-            // btnOK
-            // 
-            this.btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnOK.DialogResult = DialogResult.OK;
-            this.btnOK.Location = new System.Drawing.Point(713, 356);
-            this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new System.Drawing.Size(75, 25);
-            this.btnOK.TabIndex = 1;
-            this.btnOK.Text = DialogTexts.Translate(ConfigStringUtil.CONFIRM);
-            this.btnOK.UseVisualStyleBackColor = true;
-            // 
-            // RampTestResultForm
-            // 
-            this.AcceptButton = this.btnOK;
-            this.CancelButton = this.btnOK;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(800, 393);
-            this.Controls.Add(this.grid);
-            this.Controls.Add(this.btnOK);
-            this.MinimizeBox = false;
-            this.Name = "RampTestResultForm";
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = DialogTexts.Translate(GeneratedStrings.m_viewSummaryStatiscToolStripMenuItem_Tag, GeneratedStrings.m_viewSummaryStatiscToolStripMenuItem_Text);
-            ((System.ComponentModel.ISupportInitialize)(this.grid)).EndInit();
-            this.ResumeLayout(false);
         }
     }
 }
