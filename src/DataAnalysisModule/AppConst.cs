@@ -56,5 +56,13 @@ namespace DataAnalysisModule
 
         /// <summary>Separates the timestamp from the title in a log entry.</summary>
         public const string LogTitleSeparator = " ";
+
+        /// <summary>
+        /// Registry keys under HKEY_CLASSES_ROOT that tell whether a program for a file kind is
+        /// installed: the file extension keys and their list of registered programs.
+        /// </summary>
+        public const string SpreadsheetFileKey = ".xlsx";
+        public const string PdfFileKey = ".pdf";
+        public const string RegisteredProgramsKey = "OpenWithProgids";
     }
 }

@@ -8,32 +8,32 @@ namespace DataAnalysisModule
     {
         public static readonly string[] StepTest_ResultSummaryProperties = new string[]
 		{
-			"MaxOvershoot",
-			"MinOvershoot",
-			"AverageOvershoot",
-			"MaxError",
-			"MinError",
-			"AverageError",
-			"MaxT86",
-			"MinT86",
-			"AverageT86",
-			"MaxT63",
-			"MinT63",
-			"AverageT63",
-			"MaxTd",
-			"MinTd",
-			"AverageTd"
+			"PointName",
+			"TagName",
+			"ProgID",
+			"StepMaxError",
+			"StepMinError",
+			"StepAverageError",
+			"TestDate",
+			"TestTime",
+			"Vs",
+			"Ve",
+			"Pss",
+			"Pse",
+			"Pline",
+			"Te",
+			"Ts"
 		};
 
         public static readonly string[] StepTest_ResultDetailProperties = new string[]
 		{
-			"Start",
-			"End",
-			"MaxOvershoot",
-			"AverageError",
-			"T86",
-			"T63",
-			"Td"
+			"PointName",
+			"StepAverageError",
+			"PointAverageError",
+			"Stage",
+			"Time[1]",
+			"Time[2]",
+			"PointPosSet"
 		};
 
         public static readonly string[] RampTest_ResultProperties = new string[]
