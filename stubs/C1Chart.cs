@@ -48,9 +48,9 @@ public class C1Chart : ContainerControl, ISupportInitialize
     /// Saved chart settings. Format agreed for this project (DiagCtrl.resx, key chart.PropBag):
     /// <code>&lt;Chart&gt;&lt;Label Name="lblSig" Text="Signature" Visible="true"/&gt;...&lt;/Chart&gt;</code>
     /// The root element name is free. Each &lt;Label&gt; element, in document order, becomes one
-    /// entry of ChartLabels.LabelsCollection: Name and Text attributes (missing = empty),
-    /// optional Visible ("false" hides it; default true). Setting PropBag discards the labels
-    /// built before; null or empty leaves no labels; malformed XML throws ArgumentException.
+    /// entry of ChartLabels.LabelsCollection; only Text (missing = empty) and Visible ("false"
+    /// hides it; default true) are read, other attributes such as Name are ignored. Setting
+    /// PropBag discards the labels built before; null or empty leaves no labels.
     /// </summary>
     [Browsable(false)]
     public string PropBag
@@ -58,19 +58,13 @@ public class C1Chart : ContainerControl, ISupportInitialize
         get { return propBag; }
         set
         {
-            XElement root = null;
-            if (!string.IsNullOrWhiteSpace(value))
-            {
-                try { root = XElement.Parse(value); }
-                catch (System.Xml.XmlException ex) { throw new ArgumentException("PropBag is not valid XML: " + ex.Message, nameof(value), ex); }
-            }
+            XElement root = string.IsNullOrWhiteSpace(value) ? null : XElement.Parse(value);
             propBag = value;
             ChartLabels.LabelsCollection.Clear();
             if (root != null)
                 foreach (XElement e in root.Descendants("Label"))
                     ChartLabels.LabelsCollection.Add(new ChartLabel
                     {
-                        Name = (string)e.Attribute("Name") ?? "",
                         Text = (string)e.Attribute("Text") ?? "",
                         Visible = !string.Equals((string)e.Attribute("Visible"), "false", StringComparison.OrdinalIgnoreCase),
                         Changed = Invalidate,
@@ -86,7 +80,6 @@ public class C1Chart : ContainerControl, ISupportInitialize
     /// to fit the page margins with its aspect ratio kept, after a print dialog.</summary>
     public void PrintChart(PrintScaleEnum scale, Rectangle rect)
     {
-        if (rect.Width <= 0 || rect.Height <= 0) rect = ClientRectangle;
         using (var doc = new PrintDocument { DocumentName = Header.Text ?? Name })
         using (var dlg = new PrintDialog { Document = doc, UseEXDialog = true })
         {

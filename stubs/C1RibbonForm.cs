@@ -9,17 +9,9 @@ public enum VisualStyle { Metro }
 
 public class C1RibbonForm : Form
 {
-    /// <summary>Theme of the form. Metro gives the form's buttons a flat look when shown.</summary>
+    /// <summary>Theme of the form; kept, not drawn.</summary>
     public VisualStyle VisualStyleHolder { get; set; }
 
     /// <summary>Background colour of the form's client area.</summary>
     public Color BackgroundColor { get { return BackColor; } set { BackColor = value; } }
-
-    protected override void OnLoad(System.EventArgs e)
-    {
-        if (VisualStyleHolder == VisualStyle.Metro)
-            foreach (Control c in Controls)
-                if (c is ButtonBase b) b.FlatStyle = FlatStyle.Flat;
-        base.OnLoad(e);
-    }
 }

@@ -3,16 +3,12 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text.RegularExpressions;
 using ClosedXML.Excel;
 
 namespace C1.C1Excel;
 
 public class C1XLBook
 {
-    /// <summary>A new book holds one empty sheet, "Sheet1".</summary>
-    public C1XLBook() { Sheets.Add("Sheet1"); }
-
     public XLSheetCollection Sheets { get; } = new XLSheetCollection();
 
     /// <summary>Writes the book to <paramref name="fileName"/> as .xlsx. A book without sheets
@@ -35,8 +31,7 @@ public class C1XLBook
                     else if (v is float f) c.SetValue(double.Parse(f.ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
                     else if (v is IConvertible && !(v is char) && !(v is Enum)) c.SetValue(Convert.ToDouble(v, CultureInfo.InvariantCulture));
                     else if (v != null) c.SetValue(v.ToString());
-                    string fmt = XLStyle.ToExcelFormat(kv.Value.Style?.Format);
-                    if (fmt != null) c.Style.NumberFormat.Format = fmt;
+                    if (kv.Value.Style != null) c.Style.NumberFormat.Format = kv.Value.Style.Format;
                 }
             }
             wb.SaveAs(fileName);
@@ -71,7 +66,6 @@ public class XLSheet
     {
         get
         {
-            if (row < 0 || col < 0) throw new ArgumentOutOfRangeException(row < 0 ? nameof(row) : nameof(col));
             var key = Tuple.Create(row, col);
             if (!Cells.TryGetValue(key, out XLCell cell)) Cells[key] = cell = new XLCell();
             return cell;
@@ -90,28 +84,6 @@ public class XLStyle
 {
     public XLStyle(C1XLBook book) { }
 
-    /// <summary>Number format: an Excel format ("0.00") or a .NET one ("F2", "N2", "P1",
-    /// "{0:F1}"); .NET standard formats are translated to their Excel equivalents.</summary>
+    /// <summary>Excel number format, e.g. "0.00".</summary>
     public string Format { get; set; }
-
-    internal static string ToExcelFormat(string f)
-    {
-        if (string.IsNullOrEmpty(f)) return null;
-        Match w = Regex.Match(f, @"^\{0(?:,-?\d+)?:(.*)\}$");
-        if (w.Success) f = w.Groups[1].Value;
-        Match m = Regex.Match(f, @"^([FfNnPpEeDdGg])(\d{0,2})$");
-        if (!m.Success) return f;
-        char k = char.ToUpperInvariant(m.Groups[1].Value[0]);
-        int n = m.Groups[2].Length > 0 ? int.Parse(m.Groups[2].Value) : (k == 'D' ? 1 : k == 'E' ? 6 : 2);
-        string dec = n > 0 ? "." + new string('0', n) : "";
-        switch (k)
-        {
-            case 'F': return "0" + dec;
-            case 'N': return "#,##0" + dec;
-            case 'P': return "0" + dec + "%";
-            case 'E': return "0" + dec + "E+000";
-            case 'D': return new string('0', n);
-            default: return "General";
-        }
-    }
 }

@@ -165,27 +165,25 @@ public class ChartPointData
 
 public class ChartDataSeries
 {
-    internal C1Chart Owner;
+    internal Action Changed = delegate { };   // repaints the owning chart; set by SeriesList
     private string label;
     private FitTypeEnum fitType = FitTypeEnum.Line;
     private bool legendEntry = true;
 
     public ChartDataSeries()
     {
-        LineStyle.Changed = SymbolStyle.Changed = PointData.Changed = Repaint;
+        LineStyle.Changed = SymbolStyle.Changed = PointData.Changed = () => Changed();
     }
 
     /// <summary>Text shown for the series in the legend.</summary>
-    public string Label { get { return label; } set { label = value; Repaint(); } }
+    public string Label { get { return label; } set { label = value; Changed(); } }
     /// <summary>Straight segments (Line) or a smooth curve (Spline) through the points.</summary>
-    public FitTypeEnum FitType { get { return fitType; } set { fitType = value; Repaint(); } }
+    public FitTypeEnum FitType { get { return fitType; } set { fitType = value; Changed(); } }
     public ChartPointData PointData { get; } = new ChartPointData();
     public ChartLineStyle LineStyle { get; } = new ChartLineStyle();
     public ChartSymbolStyle SymbolStyle { get; } = new ChartSymbolStyle();
     /// <summary>Whether the series is listed in the legend.</summary>
-    public bool LegendEntry { get { return legendEntry; } set { legendEntry = value; Repaint(); } }
-
-    private void Repaint() { if (Owner != null) Owner.Invalidate(); }
+    public bool LegendEntry { get { return legendEntry; } set { legendEntry = value; Changed(); } }
 }
 
 /// <summary>Series of a chart group, drawn in list order.</summary>
@@ -197,28 +195,20 @@ public class ChartDataSeriesCollection : Collection<ChartDataSeries>
     protected override void InsertItem(int index, ChartDataSeries item)
     {
         base.InsertItem(index, item);
-        item.Owner = chart;
-        chart.Invalidate();
-    }
-
-    protected override void SetItem(int index, ChartDataSeries item)
-    {
-        this[index].Owner = null;
-        base.SetItem(index, item);
-        item.Owner = chart;
+        item.Changed = chart.Invalidate;
         chart.Invalidate();
     }
 
     protected override void RemoveItem(int index)
     {
-        this[index].Owner = null;
+        this[index].Changed = delegate { };
         base.RemoveItem(index);
         chart.Invalidate();
     }
 
     protected override void ClearItems()
     {
-        foreach (ChartDataSeries s in this) s.Owner = null;
+        foreach (ChartDataSeries s in this) s.Changed = delegate { };
         base.ClearItems();
         chart.Invalidate();
     }
@@ -293,7 +283,6 @@ public class ChartLabel
     private Size size = new Size(-1, -1);
     private bool visible = true;
 
-    internal string Name;   // from the PropBag
     public string Text { get { return text; } set { text = value; Changed(); } }
     /// <summary>Box size in pixels; a non-positive width or height sizes the box to the text.</summary>
     public Size Size { get { return size; } set { size = value; Changed(); } }

@@ -20,11 +20,11 @@ namespace DiagHost
     /// </summary>
     static class Program
     {
-        const string Usage = "usage: DiagHost view --type TYPE --unit UNIT [--multiple] [--device MANU DEVTYPE TAG NAME] [--texts FILE]"
+        const string Usage = "usage: DiagHost view [--type TYPE] [--unit UNIT] [--multiple] [--device MANU DEVTYPE TAG NAME] [--texts FILE]"
             + " [--import MANU DEVTYPE FILE] [--baseline MANU DEVTYPE FILE PARAM] [--datamanager FILE] [--comment TEXT]"
             + " [--unit-refresh UNIT] [--threshold N] [--menu ITEM SUBITEM on|off] [--disable-menu TAG,TAG] [--show-test FILE]"
-            + " [--clear] [--exit-after SEC] [--shot PNG]\n"
-            + "       DiagHost calc FILE UNIT | DiagHost friction LINE1FILE LINE2FILE | DiagHost config [--exit-after SEC] [--shot PNG]";
+            + " [--clear] [--exit-after SEC]\n"
+            + "       DiagHost calc FILE UNIT | DiagHost friction LINE1FILE LINE2FILE | DiagHost config [--exit-after SEC]";
 
         static int exitCode;
 
@@ -89,19 +89,17 @@ namespace DiagHost
             var unit = EPressureUnitType.psi;
             bool multiple = false;
             int exitAfter = 0;
-            string shot = null;
             for (int i = 1; i < args.Length; i++)
             {
                 Func<string> next = () => ++i < args.Length ? args[i] : Throw(args[i - 1] + " needs more values");
                 string o = args[i];
-                if (mode == "config" && o != "--exit-after" && o != "--shot") Throw("unknown option " + o);
+                if (mode == "config" && o != "--exit-after") Throw("unknown option " + o);
                 switch (o)
                 {
                     case "--type": type = Parse<SignatureType>(next()); break;
-                    case "--unit": unit = Parse<EPressureUnitType>(next()); sink.Unit = unit.ToString(); break;
+                    case "--unit": unit = Parse<EPressureUnitType>(next()); break;
                     case "--multiple": multiple = true; break;
                     case "--exit-after": if (!int.TryParse(next(), out exitAfter)) Throw("--exit-after needs seconds"); break;
-                    case "--shot": shot = next(); break;
                     case "--device": sink.Manufacturer = next(); sink.DeviceType = next(); DataAnalysisCommonWebSvc.DeviceTag = next(); DataAnalysisCommonWebSvc.DeviceName = next(); break;
                     case "--texts": { string f = next(); calls.Add(() => ctrl.UpdateCtrlTexts(Compress(File.ReadAllBytes(f)))); break; }
                     case "--import": { string m = next(), d = next(), f = next(); calls.Add(() => sink.Import(m, d, f, null)); break; }
@@ -117,9 +115,10 @@ namespace DiagHost
                     default: Throw("unknown option " + o); break;
                 }
             }
+            sink.Unit = unit.ToString();
             if (exitAfter > 0)
             {
-                CloseAfter(exitAfter, shot);
+                CloseAfter(exitAfter);
             }
             if (mode == "config")
             {
@@ -173,27 +172,13 @@ namespace DiagHost
         }
 
         /// <summary>
-        /// After the given seconds, saves a picture of the screen when asked, then closes the
-        /// topmost window every 300 ms until none is left.
+        /// After the given seconds, closes the topmost window every 300 ms until none is left.
         /// </summary>
-        static void CloseAfter(int seconds, string shot)
+        static void CloseAfter(int seconds)
         {
             var timer = new Timer { Interval = seconds * 1000 };
             timer.Tick += delegate
             {
-                if (shot != null)
-                {
-                    Rectangle b = Screen.PrimaryScreen.Bounds;
-                    using (var bmp = new Bitmap(b.Width, b.Height))
-                    {
-                        using (Graphics g = Graphics.FromImage(bmp))
-                        {
-                            g.CopyFromScreen(b.Location, Point.Empty, b.Size);
-                        }
-                        bmp.Save(shot);
-                    }
-                    shot = null;
-                }
                 timer.Interval = 300;
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
                 if (top == null) timer.Stop(); else top.Close();
@@ -243,7 +228,7 @@ namespace DiagHost
     class Sink : IDiagCtrlEvent
     {
         public IDiagCtrl Ctrl;
-        public string Manufacturer, DeviceType, Unit = EPressureUnitType.psi.ToString();
+        public string Manufacturer, DeviceType, Unit;
 
         public void LoadFromDevice(LoadSignatureType loadType)
         {

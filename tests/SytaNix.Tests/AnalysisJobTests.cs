@@ -171,7 +171,7 @@ public class AnalysisJobTests
             Assert.False(InstallDetector.IsKeyInstalled(key));
             Registry.ClassesRoot.CreateSubKey(key).Close();
             Assert.False(InstallDetector.IsKeyInstalled(key));
-            Registry.ClassesRoot.CreateSubKey(key + @"\" + InstallKeys.RegisteredProgramsKey).Close();
+            Registry.ClassesRoot.CreateSubKey(key + @"\" + AppConst.RegisteredProgramsKey).Close();
             Assert.True(InstallDetector.IsKeyInstalled(key));
         }
         finally

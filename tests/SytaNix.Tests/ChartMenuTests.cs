@@ -10,6 +10,7 @@ using DataAnalysisModule;
 using Xunit;
 using static DataAnalysisModule.SignatureType;
 using static SytaNix.GeneratedStrings;
+using static SytaNix.HardCoding;
 
 namespace SytaNix.Tests;
 
@@ -48,9 +49,10 @@ public class ChartMenuTests
             (int)Math.Round(plot.Bottom - (p.Y - y0) / (y1 - y0) * plot.Height)));
     }
 
+    /// <summary>The modal form shown is the one the framework's print dialog opens (Mono's CommonDialog form names its dialog as owner).</summary>
     [Fact]
     public void Print_OpensThePrintDialog() => WithChart("ap_step.xml", StepTest, (h, chart) =>
-        Assert.Contains("Print", Ui.Answering(() => Click(chart, m_printToolStripMenuItem), Ui.Close).Single().Text));
+        Assert.IsType<PrintDialog>(Ui.Get<CommonDialog>(Ui.Answering(() => Click(chart, m_printToolStripMenuItem), Ui.Close).Single(), "owner")));
 
     [Fact]
     public void ChangeScale_SetsTheAxesAndReturnRestoresThem() => WithChart("ap_step.xml", StepTest, (h, chart) =>
@@ -159,15 +161,27 @@ public class ChartMenuTests
         Assert.Equal(2, h.Shown.Count);
     });
 
+    /// <summary>A signature of the second file loaded (here a baseline) is deleted and stays deleted, then the first file's.</summary>
     [Fact]
     public void DeleteSignature_RemovesTheClickedSignature() => WithChart("ap_step.xml", StepTest, (h, chart) =>
     {
+        void Highlight(PointF p)
+        {
+            PointAt(Charts.Chart(chart), p);
+            Raise(Charts.Chart(chart), "OnClick", EventArgs.Empty);
+        }
+        h.Ctrl.ImportBaselineData("baseline", FisherId, DvcAP, Data.Step, "psi");
+        Charts.Chart(chart).Refresh();
         Click(chart, m_deleteSignatureToolStripMenuItem);
-        Assert.Same(chart, h.Shown.Single()); // nothing highlighted yet
-        ChartDataSeries line = Charts.Series(chart).Single();
-        PointAt(Charts.Chart(chart), Charts.Points(line)[20]);
-        Raise(Charts.Chart(chart), "OnClick", EventArgs.Empty);
-        Assert.Equal(4, line.LineStyle.Thickness);
+        Assert.Equal(2, Charts.Series(h.Shown.Single()).Count); // nothing highlighted yet
+        ChartDataSeries baseline = Charts.Series(chart)[0]; // in time order: Data.Step is older
+        PointF[] file = Charts.Points(Charts.Series(chart)[1]);
+        Highlight(Charts.Points(baseline)[4]);
+        Assert.Equal(4, baseline.LineStyle.Thickness);
+        Click(chart, m_deleteSignatureToolStripMenuItem);
+        h.Ctrl.RefreshGraphicsByPressureUnit(EPressureUnitType.psi);
+        Assert.Equal(new[] { file }, Charts.Series(h.Shown.Single()).Select(Charts.Points));
+        Highlight(file[20]);
         Click(chart, m_deleteSignatureToolStripMenuItem);
         Assert.Empty(Charts.Series(h.Shown.Single()));
     });
@@ -185,7 +199,10 @@ public class ChartMenuTests
         Assert.Equal("", tip.GetToolTip(c));
     });
 
-    /// <summary>Export writes a sheet per signature whose result row, under the header named, holds the computed results.</summary>
+    /// <summary>
+    /// Export writes a sheet per signature whose result row holds the computed results: the
+    /// step sheet each under its own header, the others from the first header on.
+    /// </summary>
     [Theory]
     [InlineData("ap_step.xml", StepTest)]
     [InlineData("ap_ramp.xml", RampTest)]
@@ -199,23 +216,23 @@ public class ChartMenuTests
             {
                 Ui.Answering(() => Click(chart, m_exportGraphToPictureToolStripMenuItem), Ui.File(path));
                 SignatureResultEntry entry = Charts.Results(chart).Single();
-                string header = m_Peak_P1;
-                int column = type == RampTest ? 3 : 2;
+                string[] headers = { m_Peak_P1 };
                 object[] expected = (type == RampTest ? ReportConstants.RampTest_ResultProperties.Take(6) : ReportConstants.SigTest_ResultProperties)
                     .Select(n => (object)ReflectUtil.GetFloatObjectProperty(entry.Results, n)).ToArray();
                 if (type == StepTest)
                 {
                     StepTestStepResult step = ((StepTestResult)entry.Results).StepResults[0];
-                    header = m_T63;
-                    column = 3;
+                    headers = new[] { m_Overshoot, m_Avg_Error, m_T86, m_T63, m_Td };
                     expected = new object[] { Excel(step.MaxOvershoot), Excel(step.AverageError), step.T86.Value.ToString("0.00"), step.T63.Value.ToString("0.00"), step.Td.Value.ToString("0.00") };
                 }
                 using (var book = new XLWorkbook(path))
                 {
                     IXLWorksheet sheet = book.Worksheets.Single();
                     Assert.Equal(entry.SheetName + m_Result + 1, sheet.Name);
-                    IXLRow row = sheet.RowsUsed().First(r => r.CellsUsed().Any(c => c.GetString() == header)).RowBelow();
-                    Assert.Equal(expected, expected.Select((v, i) => row.Cell(column + i).Value));
+                    IXLRow head = sheet.RowsUsed().First(r => r.CellsUsed().Any(c => c.GetString() == headers.Last()));
+                    int[] columns = headers.Select(n => head.CellsUsed().Single(c => c.GetString().Trim() == n).Address.ColumnNumber).ToArray();
+                    if (type != StepTest) columns = Enumerable.Range(columns[0], expected.Length).ToArray();
+                    Assert.Equal(expected, columns.Select(c => head.RowBelow().Cell(c).Value));
                 }
             });
         }

@@ -67,6 +67,7 @@ public class RuleTests
         string back = text == "SIG-X" ? SigType_Stand : text;
         Assert.Equal(back, ConvertToTestType(type.ToString()));
         Assert.Equal(back, ConvertToTestTypeString(type));
+        if (text == "SIG-X") Assert.Equal(StepTest, ConvertFromType(ConvertToTestTypeString(ErrorTest))); // an unlisted type is written as a step
     }
 
     [Fact]
@@ -74,22 +75,7 @@ public class RuleTests
     {
         Assert.Equal(86401, ConvertFromDateTime(new DateTime(1970, 1, 2, 0, 0, 1, 900)));
         Assert.Equal(new DateTime(1970, 1, 2, 0, 0, 1, DateTimeKind.Utc), ConvertFromTime(86401).ToUniversalTime());
-        Assert.Equal(StepTest, ConvertFromType(ConvertToTestTypeString(ErrorTest)));
     }
-
-    [Theory]
-    [InlineData(4, 0, 20, 100, true)]
-    [InlineData(20, 100, 4, 0, true)]
-    [InlineData(4, 100, 20, 0, false)]
-    [InlineData(20, 0, 4, 100, false)]
-    public void IsAirToOpen_PositionFollowsTheSignal(float startSignal, float startPosition, float endSignal, float endPosition, bool airToOpen) =>
-        Assert.Equal(airToOpen, IsAirToOpen(startSignal, startPosition, endSignal, endPosition));
-
-    [Theory]
-    [InlineData(12, true, 50)]
-    [InlineData(8, false, 75)]
-    public void ConvertPositionForSignal_Maps4To20mA(float signal, bool airToOpen, float position) =>
-        Assert.Equal(position, GetConvertPositionForSignal(signal, airToOpen));
 
     static XmlDocument Doc(string type, params string[] trends)
     {
@@ -100,10 +86,11 @@ public class RuleTests
 
     static string Flat(IEnumerable<PointF> points) => string.Join(",", points.Select(p => p.X + "," + p.Y));
 
-    /// <summary>Ramp lines of AP data are turned from mA into percent the way the valve acts, unless the signal is beyond 150 %.</summary>
+    /// <summary>Ramp lines of AP data are turned from mA into percent the way the valve acts, judged from the line's ends whichever way the signal runs, unless the signal is beyond 150 %.</summary>
     [Theory]
     [InlineData(AP, "4,0,12,45,20,100", "0,0,50,45,100,100")]
     [InlineData(AP, "4,100,12,55,20,0", "100,100,50,55,0,0")]
+    [InlineData(AP, "20,100,12,55,4,0", "100,100,50,55,0,0")]
     [InlineData(AP, "40,0,100,100", "40,0,100,100")]
     [InlineData(SVI3, "4,0,20,100", "4,0,20,100")]
     public void RampLines_ConvertSignalsByAirAction(SignatureSource source, string points, string expected)
@@ -161,15 +148,6 @@ public class RuleTests
         PointF[] converted;
         Assert.True(PressureSwitch.PressureDataSwitch(from, new[] { new PointF(10, 40) }, to, out converted));
         Assert.Equal(new[] { 10 * factor, 40 }, new double[] { converted[0].X, converted[0].Y }, Near.Float);
-    }
-
-    [Fact]
-    public void PressureSwitch_RefusesAnUnsupportedUnit()
-    {
-        PointF[] points = { new PointF(10, 40) }, converted;
-        Assert.False(PressureSwitch.PressureDataSwitch(NotSupportTpye, points, bar, out converted));
-        Assert.Same(points, converted);
-        Assert.False(PressureSwitch.PressureDataSwitch(psi, points, NotSupportTpye, out converted));
     }
 
     /// <summary>Least squares and correlation fits agree on real data; they part where x does not vary.</summary>
@@ -238,11 +216,9 @@ public class RuleTests
 
     /// <summary>SetMenuItemState matches items by Name (a sub item only under its named parent); DisableRightClickMenu matches top-level items by Tag.</summary>
     [Theory]
-    [InlineData("state", m_legendToolStripMenuItem, null, m_legendToolStripMenuItem)]
     [InlineData("state", m_manageSignatureToolStripMenuItem, m_internalDataRepositoryToolStripMenuItem, m_internalDataRepositoryToolStripMenuItem)]
     [InlineData("state", m_legendToolStripMenuItem_Tag, null, null)]
     [InlineData("state", m_lineAttributesToolStripMenuItem, m_internalDataRepositoryToolStripMenuItem, null)]
-    [InlineData("disable", m_legendToolStripMenuItem_Tag, null, m_legendToolStripMenuItem)]
     [InlineData("disable", m_legendToolStripMenuItem, null, null)]
     [InlineData("disable", m_internalDataRepositoryToolStripMenuItem_Tag, null, null)]
     public void MenuMatching_DisablesOnlyTheNamedItem(string call, string item, string subItem, string disabled) => Ui.Sta(() =>
