@@ -85,8 +85,12 @@ public class C1Chart : ContainerControl, ISupportInitialize
         {
             doc.PrintPage += (s, e) =>
             {
-                Rectangle m = e.MarginBounds;
-                float k = Math.Min((float)m.Width / rect.Width, (float)m.Height / rect.Height);
+                // Mono draws text in points whatever the page unit, so the page works in points;
+                // MarginBounds is in hundredths of an inch.
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                RectangleF m = e.MarginBounds;
+                m = new RectangleF(m.X * 0.72f, m.Y * 0.72f, m.Width * 0.72f, m.Height * 0.72f);
+                float k = Math.Min(m.Width / rect.Width, m.Height / rect.Height);
                 e.Graphics.TranslateTransform(m.X + (m.Width - rect.Width * k) / 2, m.Y + (m.Height - rect.Height * k) / 2);
                 e.Graphics.ScaleTransform(k, k);
                 e.Graphics.SetClip(new Rectangle(0, 0, rect.Width, rect.Height));

@@ -85,7 +85,6 @@ namespace DataAnalysisModule
     /// </summary>
     public static class SignatureDataAnalysisConfigToolbar
     {
-        /// <summary>Same as ExtendedSignatureTestResultCalculator.THRESHOLDPERCENTAGE's start value.</summary>
         public const string DEFAULT_THRESHOLD = "15";
         public const string DEFAULT_AVERAGINGSIZE = "3";
         public const string DEFAULT_DIAGNOSTIC = "10";

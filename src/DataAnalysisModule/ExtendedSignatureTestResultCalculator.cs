@@ -12,7 +12,8 @@ namespace DataAnalysisModule
     /// </summary>
     public class ExtendedSignatureTestResultCalculator
     {
-        public static int THRESHOLDPERCENTAGE = 15;
+        /// <summary>Threshold the host set through SetThresholdForExtSig; while null the settings file's threshold applies.</summary>
+        public static int? THRESHOLDPERCENTAGE;
 
         /// <summary>
         /// Point counts after filtering, set only by CalculateTestResultWithFirmwareVersion for
@@ -207,7 +208,7 @@ namespace DataAnalysisModule
             float highKey = Math.Max(start, end);
 
             DataAnalysisConfig daConfig = new DataAnalysisConfig();
-            float threshold = ToolUtility.FloatCultureParse(daConfig.getThreshold());
+            float threshold = THRESHOLDPERCENTAGE ?? ToolUtility.FloatCultureParse(daConfig.getThreshold());
             int smooth = Convert.ToInt32(daConfig.getSmooth());
 
             float[] l1PointsFiltered;
@@ -512,7 +513,7 @@ namespace DataAnalysisModule
             float highKey = Math.Max(sStart, sEnd);
 
             DataAnalysisConfig daConfig = new DataAnalysisConfig();
-            float threshold = ToolUtility.FloatCultureParse(daConfig.getThreshold());
+            float threshold = THRESHOLDPERCENTAGE ?? ToolUtility.FloatCultureParse(daConfig.getThreshold());
             int smooth = Convert.ToInt32(daConfig.getSmooth());
 
             float[] l1PointsFiltered;

@@ -362,6 +362,7 @@ namespace SytaNix
 		{
 			this._results.Clear();
 			this.chart.ChartGroups[0].ChartData.SeriesList.Clear();
+			this._highLightLineIndex = -1;
 
             if (datas == null || datas.Count == 0)
             {
@@ -1643,6 +1644,7 @@ namespace SytaNix
 
                     result.SetPointDisplayLines.Clear();
                 }
+                this._highLightLineIndex = -1;
             }
             else
             {

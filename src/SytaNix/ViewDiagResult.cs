@@ -114,10 +114,13 @@ namespace SytaNix
         void IDiagCtrl.SetThresholdForExtSig(string threshold)
         {
             DataAnalysisConfig dataconfig = new DataAnalysisConfig();
-            // The configured threshold seeds percent, but TryParse then writes percent in every
-            // case.
+            // The configured threshold seeds percent; text that is no number keeps it.
             int percent = (int)ToolUtility.FloatCultureParse(dataconfig.getThreshold());
-            int.TryParse(threshold, out percent);
+            int parsed;
+            if (int.TryParse(threshold, out parsed))
+            {
+                percent = parsed;
+            }
             ExtendedSignatureTestResultCalculator.THRESHOLDPERCENTAGE = percent;
         }
 

@@ -49,6 +49,13 @@ public class ChartMenuTests
             (int)Math.Round(plot.Bottom - (p.Y - y0) / (y1 - y0) * plot.Height)));
     }
 
+    /// <summary>Clicks a data point, which highlights its series.</summary>
+    static void Highlight(DiagCtrl chart, PointF p)
+    {
+        PointAt(Charts.Chart(chart), p);
+        Raise(Charts.Chart(chart), "OnClick", EventArgs.Empty);
+    }
+
     /// <summary>The modal form shown is the one the framework's print dialog opens (Mono's CommonDialog form names its dialog as owner).</summary>
     [Fact]
     public void Print_OpensThePrintDialog() => WithChart("ap_step.xml", StepTest, (h, chart) =>
@@ -165,25 +172,35 @@ public class ChartMenuTests
     [Fact]
     public void DeleteSignature_RemovesTheClickedSignature() => WithChart("ap_step.xml", StepTest, (h, chart) =>
     {
-        void Highlight(PointF p)
-        {
-            PointAt(Charts.Chart(chart), p);
-            Raise(Charts.Chart(chart), "OnClick", EventArgs.Empty);
-        }
         h.Ctrl.ImportBaselineData("baseline", FisherId, DvcAP, Data.Step, "psi");
         Charts.Chart(chart).Refresh();
         Click(chart, m_deleteSignatureToolStripMenuItem);
         Assert.Equal(2, Charts.Series(h.Shown.Single()).Count); // nothing highlighted yet
         ChartDataSeries baseline = Charts.Series(chart)[0]; // in time order: Data.Step is older
         PointF[] file = Charts.Points(Charts.Series(chart)[1]);
-        Highlight(Charts.Points(baseline)[4]);
+        Highlight(chart, Charts.Points(baseline)[4]);
         Assert.Equal(4, baseline.LineStyle.Thickness);
         Click(chart, m_deleteSignatureToolStripMenuItem);
         h.Ctrl.RefreshGraphicsByPressureUnit(EPressureUnitType.psi);
         Assert.Equal(new[] { file }, Charts.Series(h.Shown.Single()).Select(Charts.Points));
-        Highlight(file[20]);
+        Highlight(chart, file[20]);
         Click(chart, m_deleteSignatureToolStripMenuItem);
         Assert.Empty(Charts.Series(h.Shown.Single()));
+    });
+
+    /// <summary>A highlight goes with the series it marks: set-point lines turned off, or the chart reloaded.</summary>
+    [Fact]
+    public void DeleteSignature_DeletesNothingOnceTheHighlightedSeriesIsGone() => WithChart("ap_step.xml", StepTest, (h, chart) =>
+    {
+        Click(chart, m_pointsToSetPointsToolStripMenuItem);
+        Highlight(chart, new PointF(1, 50)); // a corner of the set-point line only
+        Assert.Equal(4, Charts.Series(chart)[1].LineStyle.Thickness);
+        Click(chart, m_pointsToSetPointsToolStripMenuItem);
+        Click(chart, m_deleteSignatureToolStripMenuItem);
+        Highlight(chart, Charts.Points(Charts.Series(chart)[0])[20]);
+        h.Ctrl.RefreshGraphicsByPressureUnit(EPressureUnitType.psi);
+        Click(chart, m_deleteSignatureToolStripMenuItem);
+        Assert.Single(Charts.Series(h.Shown.Single()));
     });
 
     [Fact]

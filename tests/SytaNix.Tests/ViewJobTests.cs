@@ -135,20 +135,33 @@ public class ViewJobTests
         Assert.Equal("Pressure (bar)", Charts.Chart(chart).ChartArea.AxisX.Text);
     });
 
+    /// <summary>
+    /// The host's threshold decides whether the flat foot of the opening line enters the fit
+    /// (as the settings file's does in AnalysisJobTests); text that is no number keeps the settings file's.
+    /// </summary>
     [Fact]
-    public void SetThresholdForExtSig_SetsTheCalculatorThreshold()
+    public void SetThresholdForExtSig_ReachesTheExtendedResult()
     {
         try
         {
             Host.Run(ExtendSignatureTest, h =>
             {
-                h.Ctrl.SetThresholdForExtSig("22");
-                Assert.Equal(22, ExtendedSignatureTestResultCalculator.THRESHOLDPERCENTAGE);
+                float High(string threshold)
+                {
+                    h.Ctrl.SetThresholdForExtSig(threshold);
+                    h.Ctrl.ClearData();
+                    h.Ctrl.ImportData("foot", FisherId, DvcAP, Data.Signature(ConversionUtil.SigType_Ext, open: "0,0,1,0,2,0," + Data.Open));
+                    return ((ExtSigTestResult)Charts.Results(h.Chart(ExtendSignatureTest)).Single().Results).HighSpringRange.Value;
+                }
+                Data.Settings("0");
+                Assert.Equal(13f, High("10"), 3);
+                Data.Settings("10");
+                Assert.Equal(13f, High("abc"), 3);
             });
         }
         finally
         {
-            ExtendedSignatureTestResultCalculator.THRESHOLDPERCENTAGE = 15;
+            ExtendedSignatureTestResultCalculator.THRESHOLDPERCENTAGE = null;
         }
     }
 
