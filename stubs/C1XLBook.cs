@@ -59,7 +59,7 @@ public class XLSheet
     internal readonly Dictionary<Tuple<int, int>, XLCell> Cells = new Dictionary<Tuple<int, int>, XLCell>();
     internal XLSheet(string name) { Name = name; }
 
-    public string Name { get; }
+    internal string Name { get; }
 
     /// <summary>The cell at zero-based <paramref name="row"/> and <paramref name="col"/>, created on first use.</summary>
     public XLCell this[int row, int col]

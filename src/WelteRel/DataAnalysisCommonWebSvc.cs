@@ -1,3 +1,4 @@
+// Stand-in for the host's device connection service, written for this project: it returns the tag and name the host sets.
 using System;
 
 namespace WelteRel

@@ -40,7 +40,9 @@ public class AnalysisJobTests
             .Where(l => ToolUtility.FloatCultureParse(l, out number)).Select(ToolUtility.FloatCultureParse), Near.Float);
         var xml = new XmlDocument { InnerXml = calc.GetSignResultXml() };
         Assert.Equal(new XmlDocument { InnerXml = data }.DocumentElement.GetAttribute("Type"), xml.DocumentElement.GetAttribute("Type"));
-        Assert.NotEqual(data, xml.OuterXml); // recalculated
+        // The attribute shown in the result text is written into the returned document (three decimals).
+        string name = text.Substring(0, text.IndexOf('=')).Trim(), shown = text.Split('"')[1].TrimEnd('s', '(', 'p', 'i', ')');
+        Assert.Equal(ToolUtility.FloatCultureParse(shown), ToolUtility.FloatCultureParse(xml.SelectSingleNode("//@" + name).Value), 3);
     }
 
     [Fact]
