@@ -3,15 +3,23 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace C1.Win.C1Ribbon;
-
-public enum VisualStyle { Metro }
-
-public class C1RibbonForm : Form
+namespace C1.Win.C1Ribbon
 {
-    /// <summary>Theme of the form; kept, not drawn.</summary>
-    public VisualStyle VisualStyleHolder { get; set; }
+    public enum VisualStyle
+    {
+        Metro
+    }
 
-    /// <summary>Background colour of the form's client area.</summary>
-    public Color BackgroundColor { get { return BackColor; } set { BackColor = value; } }
+    public class C1RibbonForm : Form
+    {
+        /// <summary>Theme of the form; kept, not drawn.</summary>
+        public VisualStyle VisualStyleHolder { get; set; }
+
+        /// <summary>Background colour of the form's client area.</summary>
+        public Color BackgroundColor
+        {
+            get { return BackColor; }
+            set { BackColor = value; }
+        }
+    }
 }
