@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.ComponentModel.Design;
@@ -112,11 +113,10 @@ namespace DataAnalysisModule
                     for (int i = 0; i < trendDatas.Length; i += 2)
                     {
                         float xVal = SytaNix.ToolUtility.FloatCultureParse(trendDatas[i]) / factorValue;
-                        // ToString uses the current culture, so the rewritten numbers follow the
-                        // machine's decimal separator.
-                        list.Add( xVal.ToString());
+                        // Written with "." whatever the machine's culture, as the file's numbers are.
+                        list.Add( xVal.ToString(CultureInfo.InvariantCulture));
                         float yVal = SytaNix.ToolUtility.FloatCultureParse(trendDatas[i + 1]);
-                        list.Add( yVal.ToString());
+                        list.Add( yVal.ToString(CultureInfo.InvariantCulture));
                     }
                     trendDataNode.InnerText = string.Join(DictionaryTag.COMMA, list.ToArray());
                 }
@@ -127,7 +127,7 @@ namespace DataAnalysisModule
                 {
                     string edLimitStr = edLimitNode.Value;
                     float edLimitValue = SytaNix.ToolUtility.FloatCultureParse(edLimitStr) / factorValue;
-                    edLimitNode.Value = edLimitValue.ToString();
+                    edLimitNode.Value = edLimitValue.ToString(CultureInfo.InvariantCulture);
                 }
 
                 // Set last so the unit matches the already converted values; a second call then
@@ -137,20 +137,20 @@ namespace DataAnalysisModule
         }
 
         /// <summary>
-        /// Returns the divisor applied to pressure values; matching ignores case. Example: 100 with
-        /// a factor of 0.06895 becomes about 1450.3. Unknown units give 1, leaving values
-        /// unchanged.
+        /// Returns the divisor that takes pressure values to MPA; matching ignores case. Example: 100
+        /// psi with a factor of 145.03774 becomes about 0.6895 MPA. Unknown units give 1, leaving
+        /// values unchanged.
         /// </summary>
         protected float GetPressFactor(string pressUnit)
         {
             float factorValue = 1f;
             if (string.Compare(pressUnit, MetricUnit.PSI, true) == 0)
             {
-                factorValue = 0.06895f;
+                factorValue = 145.03774f;
             }
             else if (string.Compare(pressUnit, MetricUnit.BAR, true) == 0)
             {
-                factorValue = 6.895f;
+                factorValue = 10f;
             }
             return factorValue;
         }

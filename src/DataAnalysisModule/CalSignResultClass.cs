@@ -17,8 +17,7 @@ namespace DataAnalysisModule
     public class CalSignResultClass:IDataAnlysis
     {
         /// <summary>
-        /// Never cleared here, so each GetSignResult call appends to the values left by the calls
-        /// before it.
+        /// Cleared by each GetSignResult call, so it holds the values of the last signature only.
         /// </summary>
         public List<float> m_pRstList = new List<float>();
         public float[] m_fRstBuff = null;
@@ -41,6 +40,7 @@ namespace DataAnalysisModule
         {
             //设置压力单位
             ViewDiagResult.DTMSettingPressureUnitType = pressureUnitType;
+            m_pRstList.Clear();
 
             // Clearing the resolver keeps the loader from fetching external DTDs or entities named
             // in the input XML.
@@ -72,11 +72,12 @@ namespace DataAnalysisModule
                 attrib = xnode.Attributes["pressureunit"];
             }
 
-            // The unit read from the file replaces the PSI default set above.
-            presUnit = attrib.Value;
+            // The unit read from the file replaces the PSI default; without either attribute the
+            // default stays.
+            presUnit = null != attrib ? attrib.Value : PressureUnit.PSI;
             string str = GetDataAnlysisResult(sCal, presUnit, m_pRstList);
 
-            // Snapshot of every value collected so far, including those from earlier calls.
+            // Snapshot of the values of this signature.
             m_fRstBuff = m_pRstList.ToArray();
 
             return str;
@@ -235,6 +236,7 @@ namespace DataAnalysisModule
             }
             else if (SignatureType.StepTest == sCal.SignatureType)
             {
+                m_strRst = string.Empty;
                 string strtmp1 = string.Empty;
                 string strtmp = string.Empty;
 

@@ -88,6 +88,7 @@ namespace DataAnalysisModule
             oldThresholdValue = textBoxSigThreshold.Text;
             oldDiagnosticValue = textBoxDiagDist.Text;
             averagingSize = textBoxAveragesCount.Text;
+            cropExtLoopPoint = getCropExtLoopPoint();
         }
 
         /// <summary>
@@ -429,8 +430,7 @@ namespace DataAnalysisModule
 
                 // SigThresholdValue
                 float thresholdValue = SytaNix.ToolUtility.FloatCultureParse(textBoxSigThreshold.Text);
-                // Accepted range is 0 to 30, but the box is clamped to MAX_THRESHOLD only above
-                // 40; a value between 30 and 40 is rejected and left as typed.
+                // Accepted range is 0 to 30; a rejected value is clamped to the bound it broke.
                 if (thresholdValue >= 0f && thresholdValue <= 30f)
                 {
                     xmlNode.InnerText = textBoxSigThreshold.Text;
@@ -443,7 +443,7 @@ namespace DataAnalysisModule
                     {
                         textBoxSigThreshold.Text = ConfigStringUtil.ZERO;
                     }
-                    else if (thresholdValue > 40f)
+                    else if (thresholdValue > 30f)
                     {
                         textBoxSigThreshold.Text = ConfigStringUtil.MAX_THRESHOLD;
                     }
@@ -483,11 +483,14 @@ namespace DataAnalysisModule
                 }
                 isLivetuning = IsLivetuningNode.InnerText;
 
+                // Crop Ext Loop Point as loaded, or as a reset set it
+                cropExtLoopPointNode.InnerText = cropExtLoopPoint;
+
                 // Averages count
                 float averagesCount = SytaNix.ToolUtility.FloatCultureParse(textBoxAveragesCount.Text);
-                // The averages count is parsed as a float, so a fractional entry such as 2.5
-                // passes the 2..6 check and is saved as typed.
-                if (averagesCount >= 2f && averagesCount <= 6f)
+                // The averages count is a whole number of points, so a fractional entry such as 2.5
+                // is rejected.
+                if (averagesCount >= 2f && averagesCount <= 6f && averagesCount == (int)averagesCount)
                 {
                     averagingSizeNode.InnerText = textBoxAveragesCount.Text;
                     averagingSize = textBoxAveragesCount.Text;
@@ -506,14 +509,14 @@ namespace DataAnalysisModule
                     return false;
                 }
 
-                // Save errors are swallowed and the method still returns true, so the dialog
-                // closes even if the file could not be written.
+                // A file that could not be written returns false, so the dialog stays open.
                 try
                 {
                     xmlDoc.Save(CommonStringUtil.PATHIFSXML);
                 }
                 catch
                 { 
+                    return false;
                 }
             }
             else
@@ -623,7 +626,8 @@ namespace DataAnalysisModule
 
         /// <summary>
         /// Resets controls and the in-memory document to defaults, but the document is never saved
-        /// here; the file changes only when a later confirm passes validation.
+        /// here; the file changes only when a later confirm passes validation, which writes the
+        /// reset crop-loop value too.
         /// </summary>
         private void btnReset_Click(object sender, EventArgs e)
         {

@@ -283,8 +283,7 @@ namespace DataAnalysisModule
             else
             {
                 // With a percent unit and a usable Range, indexes 3, 5 and 7 are recomputed as
-                // percent of the range. For example, 2.5 over a Range of 50 gives 5. The range is
-                // cast to int first, so a Range of 0.5 becomes 0 and the division is by zero.
+                // percent of the range. For example, 2.5 over a Range of 50 gives 5.
                 XmlAttribute uniAtt;
                 try
                 {
@@ -302,9 +301,9 @@ namespace DataAnalysisModule
                                 // empty catch, leaving result unchanged.
                                 throw new Exception(@"The range value in XML file is less than 1E-8.");
                             }
-                            result[3] = result[2] / (int)range * 100;
-                            result[5] = result[4] / (int)range * 100;
-                            result[7] = result[6] / (int)range * 100;
+                            result[3] = result[2] / range * 100;
+                            result[5] = result[4] / range * 100;
+                            result[7] = result[6] / range * 100;
                             err.WriteLog(method, range, "Range value.");
                         }
                     }
@@ -602,9 +601,9 @@ namespace DataAnalysisModule
                             }
                             // Same percent-of-range conversion as the AP path; the int cast
                             // truncates the range before dividing.
-                            result[3] = result[2] / (int)range * 100; //calculate high friction % fromt high friction press
-                            result[5] = result[4] / (int)range * 100; // Calculate high static frictioin
-                            result[7] = result[6] / (int)range * 100; // Calculate low static friction
+                            result[3] = result[2] / range * 100; //calculate high friction % fromt high friction press
+                            result[5] = result[4] / range * 100; // Calculate high static frictioin
+                            result[7] = result[6] / range * 100; // Calculate low static friction
                         }
                     }
                 }catch(Exception)

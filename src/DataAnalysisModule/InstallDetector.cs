@@ -21,16 +21,21 @@ namespace DataAnalysisModule
         /// </summary>
         public static bool IsKeyInstalled(string softwareKey)
         {
-            RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(softwareKey);
-            if (registryKey == null)
+            using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(softwareKey))
             {
-                return false;
+                if (registryKey == null)
+                {
+                    return false;
+                }
+                using (RegistryKey childKey = registryKey.OpenSubKey(StringTable.StringAt652()))
+                {
+                    if (childKey == null)
+                    {
+                        return false;
+                    }
+                }
+                return true;
             }
-            if (registryKey.OpenSubKey(StringTable.StringAt652()) == null)
-            {
-                return false;
-            }
-            return true;
         }
     }
 }

@@ -49,11 +49,14 @@ namespace DataAnalysisModule {
                 stdDevX = this.StdDevX();
                 stdDevY = this.StdDevY();
                 correlation = this.CorrelationCoefficient();
-                if (stdDevX == 0.0)
+                if (!(stdDevX > 0.0))
                 {
-                    // A zero spread in X is replaced by 0.001 to avoid division by zero; the
-                    // correlation is then 0, so the slope is 0.
+                    // A zero spread in X, or NaN from a single point or a variance rounded below
+                    // zero, is replaced by 0.001 to avoid division by zero; with the correlation
+                    // and the spread in Y at 0 the slope is 0, a flat line through the mean point.
                     stdDevX = 0.001;
+                    stdDevY = 0.0;
+                    correlation = 0.0;
                 }
                 slope = ((correlation * stdDevY) / stdDevX);
                 // The intercept makes the line pass through the mean point (SumX / count, SumY /

@@ -35,8 +35,7 @@ namespace DataAnalysisModule
             {
                 float pos = phase[i];
 
-                // Once the start is reached the flag stays set, but pairs before it are still
-                // added below, because the add does not check the flag.
+                // Once the start is reached the flag stays set; pairs before it are not added.
                 if (!startTest)
                 {
                     if ((sigLineIsUp ? (pos >= startpos && pos >= 0) : (pos <= startpos && pos <= 100)))
@@ -52,8 +51,11 @@ namespace DataAnalysisModule
                 }
 
                 // Reads phase[i + 1], so an odd-length array throws on its last element.
-                resultList.Add(phase[i]);
-                resultList.Add(phase[i + 1]);
+                if (startTest)
+                {
+                    resultList.Add(phase[i]);
+                    resultList.Add(phase[i + 1]);
+                }
             }
 
             return resultList.ToArray();

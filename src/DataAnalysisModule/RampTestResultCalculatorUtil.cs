@@ -314,8 +314,8 @@ namespace DataAnalysisModule
 
             // Hysteresis at each bound is the horizontal gap between the two fitted lines at that
             // y. With a1=a2=1, b1=0, b2=2 and start 50, p is 50 and p2 is 48, so the gap is 2.
-            double p = a1 == 0 ? lr1.SumY / lr1.SumX : (start - b1) / a1;
-            double p2 = a2 == 0 ? lr2.SumY / lr2.SumX : (start - b2) / a2;
+            double p = Math.Abs(a1) < SIG_PRESION ? lr1.SumY / lr1.SumX : (start - b1) / a1;
+            double p2 = Math.Abs(a2) < SIG_PRESION ? lr2.SumY / lr2.SumX : (start - b2) / a2;
 
             double v1 = Math.Abs(p - p2);
 
@@ -354,7 +354,7 @@ namespace DataAnalysisModule
             #region 假设第一组线是open,两组线都是同向.---20130103
 
             // When line1 falls, line2 is walked forward and line1 backward, so both still meet at
-            // the same x.
+            // the same x, which is then line2's.
             bool isInSameDirection = true;//线性度拉直是否顺着上终点通信线段方向.
             List<PointF> close = new List<PointF>();
             float graphicHeight;
@@ -377,7 +377,7 @@ namespace DataAnalysisModule
                 if (i % 2 == 0)
                 {
                     point = new PointF();
-                    point.X = line1[i];
+                    point.X = isInSameDirection ? line1[i] : line2[i];
                 }
                 else
                 {
@@ -520,7 +520,8 @@ namespace DataAnalysisModule
 
                 return 1;
             }
-            // Reverses the caller's array in place, and it is not restored afterwards.
+            // Reverses a copy, so the caller's array keeps its order.
+            closeLine = (float[])closeLine.Clone();
             ChangeLineDirection(closeLine);
 
             List<float> newLinesOpen = new List<float>();

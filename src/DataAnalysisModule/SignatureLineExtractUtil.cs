@@ -372,7 +372,7 @@ namespace DataAnalysisModule
                             // AP and SVI3 pairs are already x,y coordinates, so time only moves
                             // forward and is never plotted. Any other source plots idx against
                             // time.
-                            if (signatureSource == SignatureSource.AP || signatureSource == SignatureSource.SVI3)
+                            else if (signatureSource == SignatureSource.AP || signatureSource == SignatureSource.SVI3)
                             {
                                 PointF point = new PointF(value, idx);
                                 values.Add(point);
@@ -539,14 +539,18 @@ namespace DataAnalysisModule
                 {
                     string[] data = groupNode.InnerText.Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     List<PointF> values = new List<PointF>();
+                    // A group without a whole pair holds no point and is skipped.
+                    if (data.Length < 2)
+                    {
+                        continue;
+                    }
 
                     bool isAirToOpen = true;
                     if (signatureType == SignatureType.RampTest)
                     {
                         if (signatureSource == SignatureSource.AP || signatureSource == SignatureSource.SVI3)
                         {
-                            // Indexes data[0], data[1] and the last two entries directly. A group
-                            // holding fewer than two values throws here instead of being skipped.
+                            // Indexes data[0], data[1] and the last two entries directly.
                             isAirToOpen = IsAirToOpen(ToolUtility.FloatCultureParse(data[0]), ToolUtility.FloatCultureParse(data[1]),
                                 ToolUtility.FloatCultureParse(data[data.Length - 2]), ToolUtility.FloatCultureParse(data[data.Length - 1]));
                         }

@@ -140,7 +140,7 @@ namespace DataAnalysisModule
                 list.Add(num4 / (float)nAveragingSize);
                 list.Add(num5 / (float)nAveragingSize);
             }
-            for (int k = ((num3 - num > 0) ? (num3 - num) : 0); k < num3 && k * 2 + 1 < line.Length; k++)
+            for (int k = ((num3 - num > num) ? (num3 - num) : num); k < num3 && k * 2 + 1 < line.Length; k++)
             {
                 list.Add(line[k * 2]);
                 list.Add(line[k * 2 + 1]);
@@ -491,14 +491,30 @@ namespace DataAnalysisModule
                 {
                     return null;
                 }
-                double b3 = -(b / a + b2 / a2) / 2.0;
-                double value3 = ((100.0 - b) / a + (100.0 - b2) / a2) / 2.0;
+                double b3;
+                double value3;
+                // With one flat fit the range is that of the other fit alone, as in Compute.
+                if (Math.Abs(a2) < (double)SIG_PRESION)
+                {
+                    b3 = -(b / a);
+                    value3 = (100.0 - b) / a;
+                }
+                else if (Math.Abs(a) < (double)SIG_PRESION)
+                {
+                    b3 = -(b2 / a2);
+                    value3 = (100.0 - b2) / a2;
+                }
+                else
+                {
+                    b3 = -(b / a + b2 / a2) / 2.0;
+                    value3 = ((100.0 - b) / a + (100.0 - b2) / a2) / 2.0;
+                }
                 float num28 = (float)Math.Min(b3, value3);
                 float num29 = (float)Math.Max(b3, value3);
-                // A slope of exactly zero takes x from SumXY / SumY of the fit (the mean x of a level
-                // line) instead of dividing by it.
-                double value4 = (a != 0.0) ? ((num4 - b) / a) : (lSF.SumXY / lSF.SumY);
-                double value5 = (a2 != 0.0) ? ((num4 - b2) / a2) : (lSF2.SumXY / lSF2.SumY);
+                // A flat slope takes x from SumXY / SumY of the fit (the mean x of a level line)
+                // instead of dividing by it.
+                double value4 = (Math.Abs(a) >= (double)SIG_PRESION) ? ((num4 - b) / a) : (lSF.SumXY / lSF.SumY);
+                double value5 = (Math.Abs(a2) >= (double)SIG_PRESION) ? ((num4 - b2) / a2) : (lSF2.SumXY / lSF2.SumY);
                 double num30 = Math.Abs(value4 - value5);
                 double value6 = (Math.Abs(a) >= (double)SIG_PRESION) ? ((num5 - b) / a) : (lSF.SumXY / lSF.SumY);
                 double value7 = (Math.Abs(a2) >= (double)SIG_PRESION) ? ((num5 - b2) / a2) : (lSF2.SumXY / lSF2.SumY);

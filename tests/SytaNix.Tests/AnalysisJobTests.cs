@@ -25,7 +25,10 @@ namespace SytaNix.Tests
             yield return new object[] { Data.Signature(ConversionUtil.SigType_Ext), "HighSpringRange=\"13.0000(psi)\"", new[] { 13, 4, 1, 11.11f, 0, 0, 0.5f, 5.56f } };
         }
 
-        /// <summary>The known answers of Data's step, ramp and signature lines (results in file order; ramp: hysteresis, linearity, then each step's errors).</summary>
+        /// <summary>
+        /// The known answers of Data's step, ramp and signature lines (results in file order; ramp: hysteresis, linearity, then each step's errors),
+        /// after a signature on the same object whose comment names no unit (psi then).
+        /// </summary>
         [Theory]
         [MemberData(nameof(Signatures))]
         public void GetSignResult_ReturnsTheComputedValues(string data, string text, float[] values)
@@ -33,6 +36,7 @@ namespace SytaNix.Tests
             Data.Settings();
             CommonHelper.SetCurrentThreadCultureInfo();
             IDataAnlysis calc = new CalSignResultClass();
+            Assert.Contains("(psi)", calc.GetSignResult("<Signature>" + Data.Signature(ConversionUtil.SigType_Stand) + "<Comment/></Signature>", EPressureUnitType.psi));
             Assert.Contains(text, calc.GetSignResult("<Signature>" + data + "<Comment Pressure_Unit=\"psi\"/></Signature>", EPressureUnitType.psi));
             Assert.Equal(values, calc.getResultArray(), Near.Float);
             float number;
@@ -106,8 +110,7 @@ namespace SytaNix.Tests
         [InlineData("textBoxDiagDist", "-1", DIAGNOSTIC_RANGE_ERROR, "0")]
         [InlineData("textBoxNoiseThreshold", "-1", NOISE_RANGE_ERROR, "0")]
         [InlineData("textBoxNoiseThreshold", "10", NOISE_NOT_BELOW_DIAGNOSTIC_ERROR, "10")]
-        [InlineData("textBoxSigThreshold", "31", THRESHOLD_RANGE_ERROR, "31")]
-        [InlineData("textBoxSigThreshold", "41", THRESHOLD_RANGE_ERROR, MAX_THRESHOLD)]
+        [InlineData("textBoxSigThreshold", "31", THRESHOLD_RANGE_ERROR, MAX_THRESHOLD)]
         [InlineData("textBoxSigThreshold", "-0.5", THRESHOLD_RANGE_ERROR, "0")]
         [InlineData("textBoxAveragesCount", "1", AVERAGINGSIZE_RANGE_ERROR, "2")]
         [InlineData("textBoxAveragesCount", "7", AVERAGINGSIZE_RANGE_ERROR, "6")]

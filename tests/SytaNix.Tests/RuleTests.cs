@@ -94,7 +94,10 @@ namespace SytaNix.Tests
             return string.Join(",", points.Select(p => p.X + "," + p.Y));
         }
 
-        /// <summary>Ramp lines of AP data are turned from mA into percent the way the valve acts, judged from the line's ends whichever way the signal runs, unless the signal is beyond 150 %.</summary>
+        /// <summary>
+        /// Ramp lines of AP data are turned from mA into percent the way the valve acts, judged from the line's ends whichever way the signal runs,
+        /// unless the signal is beyond 150 %. A group without a whole pair is skipped.
+        /// </summary>
         [Theory]
         [InlineData(AP, "4,0,12,45,20,100", "0,0,50,45,100,100")]
         [InlineData(AP, "4,100,12,55,20,0", "100,100,50,55,0,0")]
@@ -104,7 +107,7 @@ namespace SytaNix.Tests
         public void RampLines_ConvertSignalsByAirAction(SignatureSource source, string points, string expected)
         {
             CommonHelper.SetCurrentThreadCultureInfo();
-            List<PointF[]> lines = ExtractSignatureLines(Doc(SigType_Ramp, Data.Trend("", points)), RampTest, source);
+            List<PointF[]> lines = ExtractSignatureLines(Doc(SigType_Ramp, Data.Trend("", points), Data.Trend("", "5"), Data.Trend("", "")), RampTest, source);
             Assert.Equal(expected, Flat(lines.Single()));
         }
 
