@@ -23,13 +23,13 @@ namespace DataAnalysisModule
 
         /// <summary>
         /// Reads an XML file, or the spreadsheet kind of external baseline file (comma separated
-        /// values with the SR extension): "name,value" rows give the signature fields (Type, Tag,
-        /// SerialNumber, CreateTime) and the settings, "line,x,y" rows the points of each line,
-        /// and other rows, such as column headers, are skipped.
+        /// values with the SR extension, in any case): "name,value" rows give the signature fields
+        /// (Type, Tag, SerialNumber, CreateTime) and the settings, "line,x,y" rows the points of
+        /// each line, and other rows, such as column headers, are skipped.
         /// </summary>
         protected override List<SignatureData> TransformFrom(string signatureDataFile)
         {
-            if (Path.GetExtension(signatureDataFile) != SR.Strings.DataAnalysisChtFilter_PressureMasterNETExternalBaselineFile_Extension)
+            if (string.Compare(Path.GetExtension(signatureDataFile), SR.Strings.DataAnalysisChtFilter_PressureMasterNETExternalBaselineFile_Extension, true) != 0)
             {
                 return base.TransformFrom(signatureDataFile);
             }

@@ -102,7 +102,7 @@ namespace SytaNix
         E_Chinese = 2052,
         E_Russian = 1049,
         E_Spanish = 1034,
-        E_French = 9288,
+        E_French = 1036,
         E_Italian = 1040,
         E_German = 1031
     };

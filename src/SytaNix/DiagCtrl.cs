@@ -279,18 +279,20 @@ namespace SytaNix
         }
 
         /// <summary>
-        /// Resets the toggle items to unchecked and disables the scale restore. It runs on every
-        /// non-empty LoadData.
+        /// Resets the toggle items to unchecked, checks the grid item of the pattern in use, and
+        /// disables the scale restore, whose ranges are saved again at the next rescale. It runs on
+        /// every non-empty LoadData.
         /// </summary>
         public void MakeDefaultChecked()
         {
             legendToolStripMenuItem.Checked = false;
             make_it_fitToolStripMenuItem.Checked = false;
             pointsToSetPointsToolStripMenuItem.Checked = false;
-            this.toolStripMenuItem_noGridLinesToolStripMenuItem.Checked = false;
-            this.toolStripMenuItem_minorGridLinesToolStripMenuItem.Checked = false;
-            this.toolStripMenuItem_majorGridLinesToolStripMenuItem.Checked = false;
+            this.toolStripMenuItem_noGridLinesToolStripMenuItem.Checked = this.GridLineStyle == LinePatternEnum.None;
+            this.toolStripMenuItem_minorGridLinesToolStripMenuItem.Checked = this.GridLineStyle == LinePatternEnum.Solid;
+            this.toolStripMenuItem_majorGridLinesToolStripMenuItem.Checked = this.GridLineStyle == LinePatternEnum.Dot;
             this.returnToChangeScaleToolStripMenuItem.Enabled = false;
+            this._isPrintScalesSetup = false;
         }
 
         /// <summary>
@@ -428,10 +430,10 @@ namespace SytaNix
         }
 
 		/// <summary>
-		/// Appends one chart series per line of every result and does not clear the series list
-		/// itself, so callers that need a fresh chart clear it first, as LoadData does. Each new
-		/// series is recorded in the entry's DisplayLines, which is what GetResultEntryBySeries
-		/// searches to map a clicked series back to its entry.
+		/// Appends one chart series per line of every result not drawn yet and does not clear the
+		/// series list itself, so callers that need a fresh chart clear it first, as LoadData does.
+		/// Each new series is recorded in the entry's DisplayLines, which is what
+		/// GetResultEntryBySeries searches to map a clicked series back to its entry.
 		/// </summary>
 		private void DrawCharts()
 		{
@@ -456,6 +458,11 @@ namespace SytaNix
 			ChartData chartData = chartGroup.ChartData;
             foreach (SignatureResultEntry result in _results)
             {
+                // An entry already drawn keeps its series.
+                if (result.DisplayLines.Count > 0)
+                {
+                    continue;
+                }
                 for (int i = 0; i < result.Lines.Count; i++)
                 {
                     ChartDataSeries dataSeries = new ChartDataSeries();
@@ -528,8 +535,8 @@ namespace SytaNix
         /// <summary>
         /// Captures the axis ranges only once, the first time the scale changes, so "return to
         /// change scale" always restores the ranges that were in effect before the first zoom or
-        /// manual rescale. _isPrintScalesSetup is never reset in this class, so later rescales do
-        /// not overwrite the saved values.
+        /// manual rescale. _isPrintScalesSetup is reset only when new data loads, so later rescales
+        /// of the same data do not overwrite the saved values.
         /// </summary>
         public void SaveScales()
         {
@@ -1123,24 +1130,28 @@ namespace SytaNix
                     {
                         StepTestResultForm stepTestResultForm = new StepTestResultForm(_results);
                         stepTestResultForm.ShowDialog(this);
+                        stepTestResultForm.Dispose();
                         break;
                     }
                 case SignatureType.RampTest:
                     {
                         RampTestResultForm rampResultForm = new RampTestResultForm(_results);
                         rampResultForm.ShowDialog(this);
+                        rampResultForm.Dispose();
                         break;
                     }
                 case SignatureType.ExtendSignatureTest:
                     {
                         SigTestResultForm extResultForm = new SigTestResultForm(GeneratedStrings.m_Extended_Signature, _results);
                         extResultForm.ShowDialog(this);
+                        extResultForm.Dispose();
                         break;
                     }
                 case SignatureType.StandardSignatureTest:
                     {
                         SigTestResultForm extResultForm = new SigTestResultForm(GeneratedStrings.m_Standard_Signature, _results);
                         extResultForm.ShowDialog(this);
+                        extResultForm.Dispose();
                         break;
                     }
             }

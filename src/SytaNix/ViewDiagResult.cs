@@ -681,9 +681,9 @@ namespace SytaNix
                 string extention = System.IO.Path.GetExtension(fileName);
                 List<SignatureData> signatureDatas;
 
-                // The extension test is case-sensitive. Any extension other than the configured
-                // one goes through the XML importer.
-                if (extention == WelteRel.SR.Strings.DataAnalysisChtFilter_PressureMasterNETExternalBaselineFile_Extension)
+                // The extension test ignores case. Any extension other than the configured one goes
+                // through the XML importer.
+                if (string.Compare(extention, WelteRel.SR.Strings.DataAnalysisChtFilter_PressureMasterNETExternalBaselineFile_Extension, true) == 0)
                 {
                     signatureDatas = TryImportDataFromExcel(fileName);
                 }
@@ -701,7 +701,7 @@ namespace SytaNix
                     item.ManufacturerID = WelteRel.SR.Strings.DataAnalysisChtManufacture;
                     // The device type follows the file kind: the spreadsheet extension gives the
                     // PM620 type and everything else the PM620T type.
-                    item.DeviceTypeID = extention == WelteRel.SR.Strings.DataAnalysisChtFilter_PressureMasterNETExternalBaselineFile_Extension ?
+                    item.DeviceTypeID = string.Compare(extention, WelteRel.SR.Strings.DataAnalysisChtFilter_PressureMasterNETExternalBaselineFile_Extension, true) == 0 ?
                         WelteRel.SR.Strings.DataAnalysisChtDeviceType_PM620 :
                         WelteRel.SR.Strings.DataAnalysisChtDeviceType_PM620T;
                     if (item.SerialNumber == null)

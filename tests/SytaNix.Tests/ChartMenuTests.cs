@@ -158,6 +158,7 @@ namespace SytaNix.Tests
             WithChart("ap_step.xml", StepTest, (h, chart) =>
             {
                 Click(chart, item);
+                h.Import("ap_step.xml"); // reloaded data keeps the pattern and its item
                 Area area = Charts.Chart(chart).ChartArea;
                 Assert.All(new[] { area.AxisX.GridMajor, area.AxisX.GridMinor, area.AxisY.GridMajor, area.AxisY.GridMinor }, g => Assert.Equal(pattern, g.Pattern));
                 Assert.True(Charts.Item(chart, item).Checked);
@@ -172,9 +173,14 @@ namespace SytaNix.Tests
         {
             WithChart(file, type, (h, chart) =>
             {
-                Form shown = Ui.Answering(() => Click(chart, m_viewSummaryStatiscToolStripMenuItem), Ui.Close).Single();
+                object[] labels = null;
+                Form shown = Ui.Answering(() => Click(chart, m_viewSummaryStatiscToolStripMenuItem), f =>
+                {
+                    labels = Ui.All(f).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToArray();
+                    f.Close();
+                }).Single();
                 Assert.IsType(form, shown);
-                Assert.Contains(Charts.Results(chart).Single().Label, Ui.All(shown).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                Assert.Contains(Charts.Results(chart).Single().Label, labels);
             });
         }
 

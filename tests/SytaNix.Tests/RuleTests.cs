@@ -223,6 +223,10 @@ namespace SytaNix.Tests
                     Assert.True(chart.ContainsSignature);
                     Assert.Equal(SigType_Ramp, Charts.Results(chart).Single().Type);
                     Assert.Equal(2, Charts.Series(chart).Count);
+                    // AddData draws the new entry beside the ones shown
+                    chart.AddData(new List<SignatureData> { Signature("ap_ramp.xml") });
+                    Assert.Equal(4, Charts.Series(chart).Count);
+                    Assert.All(Charts.Results(chart), r => Assert.Equal(2, r.DisplayLines.Count));
                     chart.LoadData(null);
                     Assert.False(chart.ContainsSignature);
                     Assert.Empty(Charts.Series(chart));

@@ -233,19 +233,30 @@ namespace SytaNix.Tests
             });
         }
 
+        /// <summary>The file's kind goes by its extension in any case.</summary>
         [Theory]
         [InlineData("baseline_external.csv", "PV-311", DvcFVPH)]
         [InlineData("baseline_external.xml", "PV-310", DvcFVP)]
+        [InlineData("baseline_external.CSV", "PV-311", DvcFVPH)]
         public void RuleBasedImporter_ChartsTheChosenExternalBaseline(string file, string tag, string deviceType)
         {
-            Host.Run(ExtendSignatureTest, h =>
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + file);
+            File.Copy(Data.File(file.ToLowerInvariant()), path);
+            try
             {
-                List<Form> dialogs = Ui.Answering(() => Charts.Item(h.Shown.Single(), m_ruleBasedDataImporterToolStripMenuItem).PerformClick(),
-                    Ui.File(Data.File(file)), Ui.Ok);
-                Assert.IsType<SignatureList>(dialogs.Last());
-                SignatureData baseline = Charts.Results(h.Chart(ExtendSignatureTest)).Single().SignatureData;
-                Assert.Equal(new[] { tag, ShangHaiId, deviceType }, new[] { baseline.Tag, baseline.ManufacturerID, baseline.DeviceTypeID });
-            });
+                Host.Run(ExtendSignatureTest, h =>
+                {
+                    List<Form> dialogs = Ui.Answering(() => Charts.Item(h.Shown.Single(), m_ruleBasedDataImporterToolStripMenuItem).PerformClick(),
+                        Ui.File(path), Ui.Ok);
+                    Assert.IsType<SignatureList>(dialogs.Last());
+                    SignatureData baseline = Charts.Results(h.Chart(ExtendSignatureTest)).Single().SignatureData;
+                    Assert.Equal(new[] { tag, ShangHaiId, deviceType }, new[] { baseline.Tag, baseline.ManufacturerID, baseline.DeviceTypeID });
+                });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         [Fact]
